@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class WeaponItem : MonoBehaviour
+{
+	public Transform MainSelectionCameraPosition;
+	public Transform SlotCameraPosition;
+}
