@@ -62,8 +62,7 @@ public class LightningTweened : MonoBehaviour
     {
         if (aSource != null)
         {
-            // Random.value can be 1, which would give an index equal to Length.
-            aSource.PlayOneShot(SoundClips[Mathf.FloorToInt(SoundClips.Length * Random.value)]);
+            aSource.PlayOneShot(SoundClips[Random.Range(0, SoundClips.Length)]);
         }
     }
 
@@ -71,7 +70,7 @@ public class LightningTweened : MonoBehaviour
     {
         if (LightningVisual != null && LightningVisual.Length > 0)
         {
-            LightningVisual[Mathf.FloorToInt(LightningVisual.Length * Random.value)].CallLightning();
+            LightningVisual[Random.Range(0, LightningVisual.Length)].CallLightning();
         }
     }
 }

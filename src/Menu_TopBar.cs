@@ -94,6 +94,7 @@ public class Menu_TopBar : MonoBehaviour
 	public void ShowShopMenu()
 	{
 		MM.ShopCurrency.SetActive(true);
+		UnibillManager.instance.OpenShop();
 	}
 
 	public void MoreGames()

@@ -91,6 +91,9 @@ public class Room : MonoBehaviour
     {
         float dropChance = enemy.myWeapon.DropChance;
 
+        if (Random.value < dropChance)
+            ((GameObject)Instantiate(LevelManager.instance.LootPrefab, enemy.transform.position, Quaternion.identity)).GetComponent<Loot>().SetLoot(enemy.myWeapon);
+
         EnemiesInRoom--;
 
         UIManager.instance.UpdateEnemiesLeft(EnemiesInRoom, MaxEnemies);

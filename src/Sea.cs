@@ -23,15 +23,15 @@ public class Sea : MonoBehaviour
     void OnEnable()
     {
         // Offsets the start by -amount so the yoyo of 2*amount swings evenly, e.g. amount -2
-        // swings between +2 and -2. The quaternion components used here are not degrees.
+        // swings between +2 and -2, from the current local Euler angles.
         if(axis == Axis.Z)
-            transform.localEulerAngles = new Vector3(transform.localRotation.x, transform.localRotation.y, transform.localRotation.z - amount);
+            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, transform.localEulerAngles.z - amount);
 
         if (axis == Axis.X)
-            transform.localEulerAngles = new Vector3(transform.localRotation.x - amount, transform.localRotation.y, transform.localRotation.z);
+            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x - amount, transform.localEulerAngles.y, transform.localEulerAngles.z);
 
         if (axis == Axis.Y)
-            transform.localEulerAngles = new Vector3(transform.localRotation.x, transform.localRotation.y - amount, transform.localRotation.z);
+            transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y - amount, transform.localEulerAngles.z);
 
         if (axis == Axis.Z)
             tween = transform.DORotate(new Vector3(0, 0, amount * 2), length).SetRelative().SetLoops(-1, LoopType.Yoyo).SetEase(ease);

@@ -17,6 +17,7 @@ public class TestRoom : MonoBehaviour {
 		((SpawnManager)FindObjectOfType(typeof(SpawnManager))).Init();
 		((Database)FindObjectOfType(typeof(Database))).Init();
 		((CoverManager)FindObjectOfType(typeof(CoverManager))).Init();
+		((ObjectiveManager)FindObjectOfType(typeof(ObjectiveManager))).Init();
 
 		// A room with no objective sets cannot start, so the room is never reset and the game
 		// stays unstarted.

@@ -40,6 +40,8 @@ public class Tutorial : MonoBehaviour {
 		foreach (TutorialTrigger trigger in triggerList){
 			trigger.ResetTrigger();
 		}	
+		tutorialState = TutorialState.LearnWalk;
+		deathCounter = 0;
 		cantLockon = true;
 		cover.Jumpable = false;
 		Exit.SetActive(false);

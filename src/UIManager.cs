@@ -63,6 +63,19 @@ public class UIManager : MonoBehaviour{
 		instance = this;
 	}
 
+	// Counted on unscaled time, so a pause (time scale 0) does not stall or spoil the average.
+	void Update(){
+		timeleft -= Time.unscaledDeltaTime;
+		accum += 1/Time.unscaledDeltaTime;
+		frames++;
+		if(timeleft <= 0){
+			FPS.text = Mathf.RoundToInt(accum/frames) + " FPS";
+			timeleft = updateInterval;
+			accum = 0;
+			frames = 0;
+		}
+	}
+
 	/// <summary>
 	/// Runs only after the game has started. It follows the player's current target with the bar
 	/// and hides the bar when there is no target.
@@ -145,6 +158,8 @@ public class UIManager : MonoBehaviour{
 		Time.timeScale = 0;
 
 		SoundManager.instance.StopAllMusic();
+
+		LoadingScreen.Instance.LoadFake(QuitToCustomizeAfterLoadingScreen);
 	}
 
 	void QuitToCustomizeAfterLoadingScreen(){
