@@ -27,12 +27,7 @@ public static class Scene
         GameObject root = Obj("Managers");
         GameObject account = Obj("Account", root.transform);
         if (testRoom) account.AddComponent<TestRoom>();
-        else
-        {
-            Account a = account.AddComponent<Account>();
-            a.PackageName = "com.example.shooter";
-            a.AdmobID = a.UnibillID = a.AnalyticsID = a.PushNotificationKey = "stand-in";
-        }
+        else account.AddComponent<Account>().PackageName = "com.example.shooter";
         Database db = Add<Database>("Database", root.transform);
         Obj("LevelSelect", root.transform).AddComponent<LevelSelect>();
         Obj("ConfirmPurchase", root.transform).AddComponent<ConfirmPurchase>();
@@ -184,7 +179,13 @@ public static class Scene
         ui.healthBar.gameObject.SetActive(false);
         ui.firstRadar = Radar("FirstRadar", hud);
         ui.secondRadar = Radar("SecondRadar", hud);
-        ui.damageDirectionHandler = Add<DamageDirectionHandler>("DamageDirection", hud);
+        DamageDirectionHandler damage = Add<DamageDirectionHandler>("DamageDirection", hud);
+        foreach (DamageDirectionHandler.DamageDirection side in new[] { damage.damageForward, damage.damageLeft, damage.damageBack, damage.damageRight })
+        {
+            side.image = Add<Image>("DamageSide", damage.transform);
+            side.image.gameObject.SetActive(false);
+        }
+        ui.damageDirectionHandler = damage;
         ui.PauseScreen = Obj("PauseScreen", ui.transform);
         ui.PauseScreen.SetActive(false);
 
@@ -259,6 +260,7 @@ public static class Scene
         {
             WeaponDealer.WeaponCategory category = new WeaponDealer.WeaponCategory();
             category.Name = categories[i];
+            category.NewContentImage = Obj(categories[i] + "New", dealer.IntroScreen.transform);
             category.WeaponsInCategory.Add(db.Weapons[2 * i]);
             category.WeaponsInCategory.Add(db.Weapons[2 * i + 1]);
             dealer.weaponCategories.Add(category);
@@ -355,7 +357,7 @@ public static class Scene
         ObjectiveSet.ConditionTypes[] conditions = { ObjectiveSet.ConditionTypes.None, ObjectiveSet.ConditionTypes.Undetected, ObjectiveSet.ConditionTypes.WithinTime };
         for (int r = 0; r < RoomCount; r++)
         {
-            Room room = Room("Room" + r, new Vector3(200 * r, 0, 0), types[r % 3], conditions[r / 3 % 3], r == RoomCount - 1);
+            Room room = Room("Room" + r, new Vector3(200 * r, 0, 0), types[r % 3], conditions[r / 3 % 3], r == 13);
             lm.Rooms.Add(new LevelManager.RoomData { myRoom = room, ObjectiveSet = 0 });
         }
         lm.TotalRoomEarnings = 48000;
@@ -363,18 +365,17 @@ public static class Scene
         lm.GenerateCampaign();
         for (int i = 0; i < lm.Campaign.Count; i++)
         {
-            lm.Campaign[i].Index = i;
-            lm.Campaign[i].Name = "Level " + (i + 1);
             lm.Campaign[i].BaseXP = 60 + 10 * i;
             lm.Campaign[i].VideoReward = 100 + 10 * i;
         }
 
         Room tutorialRoom = Room("TutorialRoom", new Vector3(0, 0, -500), ObjectiveSet.ObjectiveTypes.ExitRoom, ObjectiveSet.ConditionTypes.None, false);
         tutorialRoom.gameObject.SetActive(false);
-        lm.TutorialLevel = new LevelManager.CampaignLevel { Name = "Tutorial", BaseReward = 100, BaseXP = 50, VideoReward = 50 };
+        lm.TutorialLevel = new LevelManager.CampaignLevel { BaseReward = 100, BaseXP = 50, VideoReward = 50 };
         lm.TutorialLevel.Rooms.Add(new LevelManager.RoomData { myRoom = tutorialRoom, ObjectiveSet = 0 });
         Tutorial tutorial = Add<Tutorial>("Tutorial", tutorialRoom.transform);
         tutorial.cover = tutorialRoom.GetComponentInChildren<Cover>(true);
+        tutorial.cover.Jumpable = false;
         tutorial.Exit = tutorialRoom.ObjectiveSets[0].Objectives[0].Trigger;
         tutorial.Exit.name = "TutorialExit";
         tutorial.Exit.SetActive(false);

@@ -99,7 +99,7 @@ namespace UnityEngine
         /// <summary>A touch seen in the next frame.</summary>
         public static void Touch(Vector2 position, Vector2 delta, TouchPhase phase)
         {
-            Input.touchList.Add(new Touch { fingerId = Input.touchList.Count, position = position, deltaPosition = delta, phase = phase });
+            Input.touchList.Add(new Touch { position = position, deltaPosition = delta, phase = phase });
         }
 
         static void Frame()
@@ -257,8 +257,7 @@ namespace UnityEngine
                 return go.transform;
             }
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1 })
-                    if (t != null && go.GetComponent(t) == null) AddComponent(go, t);
+                if (go.GetComponent(req.m_Type0) == null) AddComponent(go, req.m_Type0);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = go;
             go.components.Add(c);
@@ -359,7 +358,6 @@ namespace UnityEngine
         {
             GameObject go = new GameObject(src.name);
             go.active = src.gameObject.active;
-            go.tag = src.gameObject.tag;
             if (src.GetType() != typeof(Transform)) ReplaceTransform(go, src.GetType());
             Transform t = go.transform;
             map[src.gameObject] = go;
@@ -569,11 +567,6 @@ namespace UnityEngine
         internal static void Invoke(MonoBehaviour owner, string method, float delay)
         {
             invokes.Add(new Invocation { owner = owner, method = method, due = time + delay });
-        }
-
-        internal static void CancelInvoke(MonoBehaviour owner)
-        {
-            invokes.RemoveAll(i => ReferenceEquals(i.owner, owner));
         }
     }
 }

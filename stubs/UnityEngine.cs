@@ -55,7 +55,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true;
         internal bool prefab;
-        public string tag = "Untagged";
 
         public GameObject() : this("New Game Object") { }
 
@@ -75,7 +74,6 @@ namespace UnityEngine
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
         public void SetActive(bool value) { Host.SetActive(this, value); }
-        public bool CompareTag(string t) { return tag == t; }
 
         public Component AddComponent(Type type) { return Host.AddComponent(this, type); }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
@@ -142,7 +140,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         internal bool awoken, started, enableSent;
 
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
@@ -167,14 +164,13 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine((IEnumerator)Host.Method(GetType(), methodName, 0).Invoke(this, null)); }
         public void StopAllCoroutines() { Host.StopCoroutines(this); }
         public void Invoke(string methodName, float time) { Host.Invoke(this, methodName, time); }
-        public void CancelInvoke() { Host.CancelInvoke(this); }
         public static void print(object message) { Debug.Log(message); }
     }
 
     public enum Space { World, Self }
 
     /// <summary>Local position, rotation and scale under a parent; world values follow the parent.</summary>
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -195,9 +191,7 @@ namespace UnityEngine
         }
 
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-        public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
         public Transform Find(string n)
         {
             foreach (Transform c in children) if (c.name == n) return c;
@@ -245,17 +239,13 @@ namespace UnityEngine
             if (relativeTo == Space.Self) lrot = lrot * q; else rotation = q * rotation;
         }
 
-        public void LookAt(Vector3 worldPosition) { rotation = Quaternion.LookRotation(worldPosition - position); }
-        public void LookAt(Transform target) { LookAt(target.position); }
         public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
         public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
-        public Vector3 TransformPoint(Vector3 p) { return parentTransform == null && lscale == Vector3.one ? lpos + lrot * p : position + rotation * Vector3.Scale(lossyScale, p); }
     }
 
     public class RectTransform : Transform
     {
         public Vector2 sizeDelta;
-        public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = value; } }
     }
 
     // Attributes the scripts carry; the stand-in reads SerializeField and RequireComponent.
@@ -268,9 +258,8 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
     {
-        public Type m_Type0, m_Type1;
+        public Type m_Type0;
         public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-        public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
     }
 
     public class YieldInstruction { }
@@ -285,7 +274,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float realtimeSinceStartup { get { return unscaledTime; } }
         public static float fixedDeltaTime = 0.02f;
         public static float timeScale = 1;
         public static int frameCount { get; internal set; }
@@ -294,7 +282,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Console.WriteLine(message); }
-        public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         /// <summary>Printed and counted among the host's errors, as Unity's console lists it.</summary>
         public static void LogError(object message) { Host.Errors++; Console.WriteLine("Error: " + message); }
     }
@@ -307,12 +294,8 @@ namespace UnityEngine
 
         public static int GetInt(string key, int defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0) { object v; return values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-        public static string GetString(string key, string defaultValue = "") { object v; return values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetFloat(string key, float value) { Set(key, value); }
-        public static void SetString(string key, string value) { Set(key, value); }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { values.Remove(key); Save(); }
         public static void DeleteAll() { values.Clear(); Save(); }
 
         static void Set(string key, object value) { values[key] = value; Save(); }
@@ -322,7 +305,7 @@ namespace UnityEngine
             if (file == null) return;
             List<string> lines = new List<string>();
             foreach (KeyValuePair<string, object> kv in values)
-                lines.Add(kv.Key + "\t" + (kv.Value is int ? "i" : kv.Value is float ? "f" : "s") + "\t" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture));
+                lines.Add(kv.Key + "\t" + (kv.Value is int ? "i" : "f") + "\t" + Convert.ToString(kv.Value, CultureInfo.InvariantCulture));
             File.WriteAllLines(file, lines);
         }
 
@@ -334,7 +317,7 @@ namespace UnityEngine
             {
                 string[] p = line.Split('\t');
                 if (p.Length < 3) continue;
-                values[p[0]] = p[1] == "i" ? int.Parse(p[2], CultureInfo.InvariantCulture) : p[1] == "f" ? (object)float.Parse(p[2], CultureInfo.InvariantCulture) : p[2];
+                values[p[0]] = p[1] == "i" ? int.Parse(p[2], CultureInfo.InvariantCulture) : (object)float.Parse(p[2], CultureInfo.InvariantCulture);
             }
         }
     }
@@ -344,7 +327,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
@@ -363,9 +345,8 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; private set; } = 1280;
-        public static int height { get; private set; } = 720;
-        public static void SetResolution(int w, int h, bool fullscreen) { width = w; height = h; }
+        public const int width = 1280;
+        public const int height = 720;
     }
 
     public static class Application
@@ -386,7 +367,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool mute;
         public bool loop;
-        public float volume = 1;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
@@ -418,12 +398,8 @@ namespace UnityEngine
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters[name] = false; }
         public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0; }
-        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
-        public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
     }
 
     public class ParticleSystem : Component
@@ -437,7 +413,6 @@ namespace UnityEngine
     {
         public bool isKinematic;
         public Vector3 velocity;
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) { velocity += force; }
         public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode = ForceMode.Force) { velocity += force; }
     }
 

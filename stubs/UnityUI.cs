@@ -8,7 +8,6 @@ namespace UnityEngine.UI
     public class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public RectTransform rectTransform { get { return (RectTransform)transform; } }
     }
 
     public class Text : Graphic
@@ -58,8 +57,6 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1;
-        public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 }
 
