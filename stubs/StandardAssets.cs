@@ -40,18 +40,11 @@ namespace UnityStandardAssets.Utility
         }
     }
 
-    // Only set up here: nothing in the project asks it for a bob.
+    // Nothing in the project asks it for a bob, so setting it up keeps nothing.
     [Serializable]
     public class CurveControlledBob
     {
-        Camera camera;
-        float bobBaseInterval;
-        Vector3 originalCameraPosition;
-
         public void Setup(Camera camera, float bobBaseInterval){
-            this.camera = camera;
-            this.bobBaseInterval = bobBaseInterval;
-            originalCameraPosition = camera.transform.localPosition;
         }
     }
 
