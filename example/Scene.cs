@@ -34,7 +34,6 @@ public static class Scene
         Obj("FadeManager", root.transform).AddComponent<FadeManager>();
         Obj("VideoAdHandler", root.transform).AddComponent<VideoAdHandler>();
         SoundManager sound = Add<SoundManager>("SoundManager", root.transform);
-        sound.fx = new[] { Add<AudioSource>("Fx0", sound.transform), Add<AudioSource>("Fx1", sound.transform) };
         GameManager gm = Add<GameManager>("GameManager", root.transform);
 
         BuildData(db);
@@ -48,6 +47,10 @@ public static class Scene
         foreach (GameObject go in new List<GameObject>(made))
             foreach (MonoBehaviour c in go.GetComponents<MonoBehaviour>())
                 if (c.GetType().Assembly == typeof(Account).Assembly) Fill(c, c.transform, 0);
+        // The game's effect sources, which the sound setting mutes.
+        List<AudioSource> fx = new List<AudioSource> { sound.lootPickup, sound.death, sound.buySound, player.GetComponent<AudioSource>() };
+        foreach (Weapon w in db.Weapons) fx.Add(w.audio);
+        sound.fx = fx.ToArray();
     }
 
     // ---- data: weapons, customize items, experience ----
@@ -200,7 +203,9 @@ public static class Scene
         ui.joystick = player.playerController.joyStick = stick;
 
         ObjectiveManager objectives = Add<ObjectiveManager>("ObjectiveManager", ui.transform);
-        for (int i = 0; i < 3; i++) objectives.Entries.Add(Add<ObjectiveEntry>("Objective" + i, hud));
+        // The rows show in the game and in the pause panel: under the manager, hidden until a set starts.
+        for (int i = 0; i < 3; i++) objectives.Entries.Add(Add<ObjectiveEntry>("Objective" + i, objectives.transform));
+        foreach (ObjectiveEntry entry in objectives.Entries) entry.gameObject.SetActive(false);
     }
 
     static Radar Radar(string name, Transform parent)
@@ -357,7 +362,10 @@ public static class Scene
         ObjectiveSet.ConditionTypes[] conditions = { ObjectiveSet.ConditionTypes.None, ObjectiveSet.ConditionTypes.Undetected, ObjectiveSet.ConditionTypes.WithinTime };
         for (int r = 0; r < RoomCount; r++)
         {
-            Room room = Room("Room" + r, new Vector3(200 * r, 0, 0), types[r % 3], conditions[r / 3 % 3], r == 13);
+            ObjectiveSet.ConditionTypes condition = conditions[r / 3 % 3];
+            // The first hit alerts the room, so a KillAll set can't be won undetected.
+            if (types[r % 3] == ObjectiveSet.ObjectiveTypes.KillAll && condition == ObjectiveSet.ConditionTypes.Undetected) condition = ObjectiveSet.ConditionTypes.None;
+            Room room = Room("Room" + r, new Vector3(200 * r, 0, 0), types[r % 3], condition, r == 13);
             lm.Rooms.Add(new LevelManager.RoomData { myRoom = room, ObjectiveSet = 0 });
         }
         lm.TotalRoomEarnings = 48000;
@@ -371,7 +379,7 @@ public static class Scene
 
         Room tutorialRoom = Room("TutorialRoom", new Vector3(0, 0, -500), ObjectiveSet.ObjectiveTypes.ExitRoom, ObjectiveSet.ConditionTypes.None, false);
         tutorialRoom.gameObject.SetActive(false);
-        lm.TutorialLevel = new LevelManager.CampaignLevel { BaseReward = 100, BaseXP = 50, VideoReward = 50 };
+        lm.TutorialLevel = new LevelManager.CampaignLevel { BaseReward = 0, BaseXP = 0, VideoReward = 50 };
         lm.TutorialLevel.Rooms.Add(new LevelManager.RoomData { myRoom = tutorialRoom, ObjectiveSet = 0 });
         Tutorial tutorial = Add<Tutorial>("Tutorial", tutorialRoom.transform);
         tutorial.cover = tutorialRoom.GetComponentInChildren<Cover>(true);
@@ -385,16 +393,24 @@ public static class Scene
 
         if (testRoom != null) testRoom.roomToPlay = lm.Rooms[0].myRoom;
 
-        // Waves of enemies for rooms that use them: spawned at the wave's waypoints.
-        GameObject wave = Obj("SpawnWave");
+        // A wave of enemies in Room10 (an ExitRoom set, level 1): spawned at the wave's waypoints
+        // in the room, they patrol the room's paths.
+        Room waveRoom = lm.Rooms[10].myRoom;
+        GameObject wave = Obj("SpawnWave", waveRoom.transform);
         SpawnSystem spawner = wave.AddComponent<SpawnSystem>();
         spawner.SpawnObjects = new[] { enemy };
-        spawner.SpawnPoints = new[] { Obj("WavePoint0", wave.transform, -5, 0, 30).AddComponent<Waypoint>(), Obj("WavePoint1", wave.transform, 5, 0, 30).AddComponent<Waypoint>() };
+        spawner.SpawnPoints = new Waypoint[2];
+        for (int i = 0; i < 2; i++)
+        {
+            spawner.SpawnPoints[i] = Obj("WavePoint" + i, wave.transform, 10 * i - 5, 0, 30).AddComponent<Waypoint>();
+            spawner.SpawnPoints[i].nextWaypoint = waveRoom.EnemySpawns[2 * i].GetComponent<Waypoint>().nextWaypoint;
+        }
         spawner.Parent = wave;
         SpawnWaveModifier modifier = wave.AddComponent<SpawnWaveModifier>();
         modifier.Frequency = new AnimationCurve(new Keyframe(0, 0.5f), new Keyframe(10, 2));
         modifier.SpawnBurst = new AnimationCurve(new Keyframe(0, 0.1f), new Keyframe(10, 0.3f));
         modifier.MaxSpawns = 5;
+        waveRoom.SpawnWave = modifier;
     }
 
     /// <summary>

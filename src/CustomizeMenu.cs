@@ -58,6 +58,7 @@ public class CustomizeMenu : MonoBehaviour{
 		}else if(MenuManager.instance.LevelSelectionMenu.activeSelf){
 			FadeManager.instance.DoFade(MenuManager.instance.LevelSelectionMenu.GetComponent<CanvasGroup>(), CustomizeItemScreen.GetComponent<CanvasGroup>());
 		}
+		MenuManager.instance.menuBar.SetMenu();
 		Analytics.gua.sendAppScreenHit("CustomizeMenu");
 		MainSelectionCamera.gameObject.SetActive(true);
 		// The menu always opens on category 1, so at least two categories must exist.

@@ -36,6 +36,7 @@ public class GameManager : MonoBehaviour
         this.GameIsTutorial = true;
         MenuManager.instance.HideMenu();
         LevelManager.instance.SetTutorial();
+        Tutorial.instance.ResetTutorial();
         this.player.SetData();
         this.GameStarted = true;
     }
@@ -66,6 +67,7 @@ public class GameManager : MonoBehaviour
     public void StopGame()
     {
         this.GameStarted = false;
+        LevelManager.instance.currentRoom.StopWave();
         AdmobAd.Instance().DestroyBannerAd();
         UIManager.instance.firstRadar.ResetRadar();
         UIManager.instance.secondRadar.ResetRadar();

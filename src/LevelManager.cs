@@ -184,6 +184,13 @@ public class LevelManager : MonoBehaviour
         }
 
         roomIndex++;
+        if (roomIndex < currentCampaignLevel.Rooms.Count)
+        {
+            ResetRooms();
+            SetRoom();
+            return;
+        }
+
         GameManager.instance.StopGame();
         CompleteCampaign();
     }
@@ -241,7 +248,8 @@ public class LevelManager : MonoBehaviour
 
         if (!GameManager.instance.GameIsTutorial)
         {
-            Account.instance.CampaignLevel++;
+            if (Account.instance.CampaignLevel + 1 < Campaign.Count)
+                Account.instance.CampaignLevel++;
             Account.instance.SoftCurrency += campaignStats.Reward;
             Account.instance.Experience += campaignStats.XP;
 

@@ -13,7 +13,7 @@ public class LoadingAnimation : MonoBehaviour
         image.fillClockwise = true;
 
         tween = image.DOFillAmount(1, 1).SetRelative()
-               .SetLoops(-1, LoopType.Yoyo)
+               .SetLoops(-1, LoopType.Yoyo).SetUpdate(true)
                .OnStepComplete(SwitchOrder);
     }
 

@@ -74,6 +74,7 @@ public class Menu_TopBar : MonoBehaviour
 			if(MM.LevelSelectionMenu.activeSelf)
 			{
 				FadeManager.instance.DoFade(MM.LevelSelectionMenu.GetComponent<CanvasGroup>(),MM.MainMenu.GetComponent<CanvasGroup>());
+				MM.lastScreenIsLevelSelect = false;
 			}
 			else if(MM.CustomizeMenuScreen.activeSelf)
 			{

@@ -89,7 +89,8 @@ public class ObjectiveManager : MonoBehaviour {
 
 		bool met;
 		if (curObjective.objectiveType == ObjectiveSet.ObjectiveTypes.KillAll){
-			met = LevelManager.instance.campaignStats.Kills >= LevelManager.instance.campaignStats.TargetKills;
+			// Counted in the current room: the level's kills and targets add up over its rooms.
+			met = LevelManager.instance.currentRoom.currentEnemies.TrueForAll(e => e.Dead);
 		}else{
 			met = reached;
 		}

@@ -26,6 +26,7 @@ public class Player : MonoBehaviour {
 	int weaponSlot;
 	bool firing;
 	bool reloading;
+	Weapon reloadWeapon;
 	bool dead;
 	float nextShot;
 
@@ -135,6 +136,7 @@ public class Player : MonoBehaviour {
 			return;
 		}
 		reloading = true;
+		reloadWeapon = myWeapon;
 		UIManager.instance.Reload(myWeapon.ReloadSpeed);
 	}
 
@@ -144,13 +146,14 @@ public class Player : MonoBehaviour {
 			return;
 		}
 		reloading = false;
-		int needed = myWeapon.ClipSize - myWeapon.CurrentClip;
+		// The weapon that started the reload is refilled, even if another one is held now.
+		int needed = reloadWeapon.ClipSize - reloadWeapon.CurrentClip;
 		if (!Account.instance.UnlimitedAmmo){
-			int ammoType = (int)myWeapon.ammoType;
+			int ammoType = (int)reloadWeapon.ammoType;
 			needed = Mathf.Min(needed, Database.instance.Ammo[ammoType]);
 			Database.instance.Ammo[ammoType] -= needed;
 		}
-		myWeapon.CurrentClip += needed;
+		reloadWeapon.CurrentClip += needed;
 		ShowAmmo();
 	}
 

@@ -14,6 +14,9 @@ public class Room : MonoBehaviour
 
     public List<Enemy> currentEnemies = new List<Enemy>();
 
+    // The room's timed spawn wave, if it has one.
+    public SpawnWaveModifier SpawnWave;
+
     public bool EnemiesAlerted;
 
     public float CompletionTimeReward = 0;
@@ -158,7 +161,7 @@ public class Room : MonoBehaviour
 
     /// <summary>
     /// Rebuilds the room from scratch: removes old enemies, spawns one per spawn point, then places
-    /// the player.
+    /// the player and starts the room's wave, if it has one.
     /// </summary>
     public void ResetRoom()
     {
@@ -192,31 +195,7 @@ public class Room : MonoBehaviour
 
             SpawnManager.instance.SpawnEnemy(out enemyObject);
 
-            enemyObject.transform.position = EnemySpawnList[i].position;
-            enemyObject.transform.parent = container;
-            enemyObject.transform.rotation = EnemySpawnList[i].rotation;
-
-            Enemy enemy = enemyObject.GetComponent<Enemy>();
-            currentEnemies.Add(enemy);
-            enemy.SetData(EnemySpawnList[i].GetComponent<Waypoint>());
-
-            EnemiesInRoom++;
-
-            if (LevelManager.instance != null)
-            {
-                // TargetKills grows on every reset, so restarting a room counts its enemies again.
-                LevelManager.instance.campaignStats.TargetKills++;
-            }
-                
-            int index;
-
-            // Radar level 0 goes to the first radar; any other value goes to the second.
-            if (EnemySpawnList[i].GetComponent<Waypoint>().radarLevel == 0)
-                UIManager.instance.firstRadar.SetEnemy(enemyObject.transform, out index);
-            else
-                UIManager.instance.secondRadar.SetEnemy(enemyObject.transform, out index);
-
-            enemy.radarIndex = index;
+            AddEnemy(enemyObject, EnemySpawnList[i].GetComponent<Waypoint>());
         }
 
         SetRoomDifficulty();
@@ -244,6 +223,64 @@ public class Room : MonoBehaviour
         ObjectiveManager.instance.ShowObjectives();
 
         GameManager.instance.GameStarted = true;
+
+        if (SpawnWave != null)
+        {
+            SpawnWave.ClearTriggers();
+            SpawnWave.Reset();
+            SpawnWave.Init(LevelManager.instance.campaignDifficulty);
+            SpawnSystem spawner = SpawnWave.GetComponent<SpawnSystem>();
+            spawner.OnSpawnTrigger -= SpawnWaveEnemy;
+            spawner.OnSpawnTrigger += SpawnWaveEnemy;
+            SpawnWave.GetComponent<TimedActionSystem>().Run();
+        }
+    }
+
+    /// <summary>
+    /// Places an enemy at its waypoint in this room and counts it: patrol, kill target and radar blip.
+    /// </summary>
+    void AddEnemy(GameObject enemyObject, Waypoint waypoint)
+    {
+        enemyObject.transform.position = waypoint.transform.position;
+        enemyObject.transform.parent = container;
+        enemyObject.transform.rotation = waypoint.transform.rotation;
+
+        Enemy enemy = enemyObject.GetComponent<Enemy>();
+        currentEnemies.Add(enemy);
+        enemy.SetData(waypoint);
+
+        EnemiesInRoom++;
+
+        if (LevelManager.instance != null)
+        {
+            // TargetKills grows on every reset, so restarting a room counts its enemies again.
+            LevelManager.instance.campaignStats.TargetKills++;
+        }
+
+        int index;
+
+        // Radar level 0 goes to the first radar; any other value goes to the second.
+        if (waypoint.radarLevel == 0)
+            UIManager.instance.firstRadar.SetEnemy(enemyObject.transform, out index);
+        else
+            UIManager.instance.secondRadar.SetEnemy(enemyObject.transform, out index);
+
+        enemy.radarIndex = index;
+    }
+
+    // A wave enemy is armed like the room's own; the counter shows those left of all spawned so far.
+    void SpawnWaveEnemy(GameObject enemyObject, Waypoint waypoint)
+    {
+        AddEnemy(enemyObject, waypoint);
+        enemyObject.GetComponent<Enemy>().GiveWeapon(0);
+        MaxEnemies++;
+        UIManager.instance.UpdateEnemiesLeft(EnemiesInRoom, MaxEnemies);
+    }
+
+    public void StopWave()
+    {
+        if (SpawnWave != null)
+            SpawnWave.GetComponent<TimedActionSystem>().Stop();
     }
     #endregion
 }

@@ -108,7 +108,7 @@ public class SettingsMenu : MonoBehaviour
 	{
 		if(Account.instance.AimingSensitivity < 5)
 		{
-			Account.instance.AimingSensitivity += 0.1f;
+			Account.instance.AimingSensitivity = Mathf.Min(Account.instance.AimingSensitivity + 0.1f, 5);
 		}
 		UpdateSettingsLabels();
 		Account.instance.Save();
@@ -118,7 +118,7 @@ public class SettingsMenu : MonoBehaviour
 	{
 		if(Account.instance.AimingSensitivity > 0.1f)
 		{
-			Account.instance.AimingSensitivity -= 0.1f;
+			Account.instance.AimingSensitivity = Mathf.Max(Account.instance.AimingSensitivity - 0.1f, 0.1f);
 		}
 		UpdateSettingsLabels();
 		Account.instance.Save();

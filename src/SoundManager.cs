@@ -64,6 +64,8 @@ public class SoundManager : MonoBehaviour{
 		ActionMusic.mute = Account.instance.MuteMusic;
 		SneakMusic.mute = Account.instance.MuteMusic;
 
+		SoundMuted = Account.instance.MuteSound;
+
 		foreach(AudioSource s in fx){
 			s.mute = Account.instance.MuteSound;
 		}

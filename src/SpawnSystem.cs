@@ -36,7 +36,8 @@ public class SpawnSystem : MonoBehaviour
 
     private int spawnPointcount;
 
-    void Start()
+    // Awake, not Start: the room resets its wave as soon as it is activated, before Start would run.
+    void Awake()
     {
         spawned = new List<GameObject>();//store any spawned objects so we can deactivate them later
 

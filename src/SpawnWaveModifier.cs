@@ -32,7 +32,8 @@ using UnityEngine;
 	/// </summary>
 	public float Rate { get { return ts.SpawnRate; } set { ts.SpawnRate = value;} }
 	
-	void Start () 
+	// Awake, not Start: the room resets and inits the wave as soon as it is activated.
+	void Awake () 
 	{
 		ss = GetComponent<SpawnSystem> ();
 		ts = GetComponent<TimedActionSystem> ();

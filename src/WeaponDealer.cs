@@ -59,6 +59,7 @@ public class WeaponDealer : MonoBehaviour
 		{
 			FadeManager.instance.DoFade(MenuManager.instance.LevelSelectionMenu.GetComponent<CanvasGroup>(),WeaponDealerScreen.GetComponent<CanvasGroup>());
 		}
+		MenuManager.instance.menuBar.SetMenu();
 
 		Analytics.gua.sendAppScreenHit("WeaponDealer");
 

@@ -38,7 +38,7 @@ namespace UnityEngine.UI
 
     public class Toggle : Selectable
     {
-        public bool isOn;
+        public bool isOn { get; set; }
     }
 
     /// <summary>Keeps its value between minValue and maxValue, as Unity's slider does.</summary>

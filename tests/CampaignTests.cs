@@ -47,4 +47,32 @@ public class CampaignTests
         Assert.Equal(90, Play.Player.transform.eulerAngles.y, 1);
         Assert.Equal(0, Host.Errors);
     }
+
+    [Fact]
+    public void TheFirstRoomsEndStartsTheSecondAndTheSecondsEndCompletesTheLevel()
+    {
+        Play.Start();
+        LevelManager levels = LevelManager.instance;
+        int level = levels.Campaign.FindIndex(l => l.Rooms.Count == 2);
+        LevelManager.CampaignLevel played = levels.Campaign[level];
+        Play.StartLevel(level);
+        Play.ClearRoom();
+        Room second = played.Rooms[1].myRoom;
+        Assert.Same(second, levels.currentRoom);
+        Assert.False(played.Rooms[0].myRoom.gameObject.activeSelf);
+        Assert.False(UIManager.instance.EndScreen.gameObject.activeSelf);
+        Assert.Same(second.ObjectiveSets[0].Objectives[0], ObjectiveManager.instance.curObjective);
+        Assert.Equal(second.ObjectiveSets[0].Objectives[0].text, ObjectiveManager.instance.Entries[0].Label.text);
+        Assert.Equal(second.EnemySpawns.Select(s => s.position), second.currentEnemies.Select(e => e.transform.position));
+        Assert.Equal("3/3", UIManager.instance.EnemiesLeft.text);
+        Host.Step(0.1f);
+        Assert.Equal(second.ObjectiveSets[0].PlayerSpawn.position, Play.Player.transform.position);
+
+        Play.ClearRoom();
+        Host.Step(0.5f);
+        Assert.True(UIManager.instance.EndScreen.Victory.activeSelf);
+        Assert.Equal(played.BaseReward, Account.instance.SoftCurrency);
+        Assert.Equal(level + 1, Account.instance.CampaignLevel);
+        Assert.Equal(0, Host.Errors);
+    }
 }

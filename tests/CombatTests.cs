@@ -28,7 +28,9 @@ public class CombatTests
         ui.ReleaseFire();
         Assert.Equal("5", ui.fireAmmo.text);
         ui.PressReload();
+        ui.PressNextWeapon();
         Host.Step(2.1f);
+        ui.PressPreviousWeapon();
         Assert.Equal("6", ui.fireAmmo.text);
         Enemy target = player.targetEnemy;
         Assert.True(target.Health < target.maxHealth);

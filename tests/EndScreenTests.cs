@@ -60,12 +60,9 @@ public class EndScreenTests
     public void LastLevelCompletesTheGameAndTheMenuShowsIt()
     {
         Play.Start();
-        Account.instance.CampaignLevel = LevelManager.instance.Campaign.Count - 1;
-        MenuManager.instance.HideMenu();
-        GameManager.instance.StartGame();
-        Host.Step(1.5f);
-        foreach (ObjectiveSet.Objective objective in LevelManager.instance.currentRoom.currentObjectiveSet.Objectives)
-            Play.Trigger(objective.Item ?? objective.Trigger);
+        int last = LevelManager.instance.Campaign.Count - 1;
+        Play.StartLevel(last);
+        for (int r = 0; r < LevelManager.instance.Campaign[last].Rooms.Count; r++) Play.ClearRoom();
         Host.Step(0.5f);
         Assert.True(End.Victory.activeSelf);
         Assert.True(LevelManager.instance.GameCompleted);
@@ -74,6 +71,10 @@ public class EndScreenTests
         GameManager.instance.QuitFromDeath();
         Host.Step(1.5f);
         Assert.True(MenuManager.instance.GameCompletedScreen.activeSelf);
+        Assert.Equal(last, Account.instance.CampaignLevel);
+        Play.StartLevel(last);
+        Assert.True(GameManager.instance.GameStarted);
+        Assert.Same(LevelManager.instance.Campaign[last], LevelManager.instance.currentCampaignLevel);
         Assert.Equal(0, Host.Errors);
     }
 }

@@ -33,6 +33,7 @@ public class MenuTests
         menu.ShowCustomizeMenu();
         Host.Step(0.4f);
         Assert.True(CustomizeMenu.instance.CustomizeItemScreen.activeSelf);
+        Assert.True(menu.menuBar.SelectedTabs[3].activeSelf);
         Back(top);
         Assert.False(CustomizeMenu.instance.CustomizeItemScreen.activeSelf);
         menu.ShowLevelSelectionMenu();
@@ -42,6 +43,11 @@ public class MenuTests
         Assert.False(menu.LevelSelectionMenu.activeSelf);
         Assert.True(menu.MainMenu.activeSelf);
         Assert.True(menu.menuBar.SelectedTabs[0].activeSelf);
+        WeaponDealer.instance.ShowWeaponDealer();
+        Host.Step(0.4f);
+        Assert.True(menu.menuBar.SelectedTabs[2].activeSelf);
+        Back(top);
+        Assert.True(menu.MainMenu.activeSelf);
         Host.Key(KeyCode.Escape);
         Host.Step(0.02f);
         Assert.True(menu.QuitConfirm.activeSelf);

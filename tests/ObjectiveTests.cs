@@ -22,6 +22,7 @@ public class ObjectiveTests
         Assert.True(row.CheckFull.activeSelf);
         Assert.Same(set.Objectives[1], ObjectiveManager.instance.curObjective);
         Play.Trigger(exit);
+        for (int r = 1; r < played.Rooms.Count; r++) Play.ClearRoom();
         Host.Step(0.5f);
         Assert.True(UIManager.instance.EndScreen.Victory.activeSelf);
         Assert.Equal(played.BaseReward, Account.instance.SoftCurrency);
@@ -35,10 +36,12 @@ public class ObjectiveTests
     }
 
     [Fact]
-    public void KillAllIsMetOnlyWhenKillsReachTheTarget()
+    public void KillAllIsMetOnlyWhenTheRoomsEnemiesAreDeadWhatEarlierRoomsLeftAlive()
     {
         Play.Start();
-        Room room = Play.StartLevel(s => s.condition == ObjectiveSet.ConditionTypes.None && s.Objectives.Count == 2);
+        Play.StartLevel(LevelManager.instance.Campaign.FindIndex(l => l.Rooms.Count > 1 && l.Rooms[1].myRoom.ObjectiveSets[0].Objectives[0].objectiveType == ObjectiveSet.ObjectiveTypes.KillAll));
+        Play.ClearRoom();
+        Room room = LevelManager.instance.currentRoom;
         ObjectiveSet.Objective killAll = room.ObjectiveSets[0].Objectives[0];
         foreach (Enemy enemy in room.currentEnemies)
         {

@@ -15,6 +15,9 @@ public class PauseTests
         Assert.False(ui.InterfaceScreen.activeSelf);
         Assert.Equal(0, Time.timeScale);
         Assert.True(ObjectiveManager.instance.PauseObjectives.activeSelf);
+        ObjectiveEntry row = ObjectiveManager.instance.Entries[0];
+        Assert.True(row.gameObject.activeInHierarchy);
+        Assert.Equal(LevelManager.instance.currentRoom.currentObjectiveSet.Objectives[0].text, row.Label.text);
         ui.OpenPauseOptions();
         Assert.True(MenuManager.instance.SettingsMenu.activeSelf);
 
@@ -27,7 +30,9 @@ public class PauseTests
 
         ui.ShowPauseScreen();
         ui.QuitToMenu();
-        Host.Step(1.5f);
+        Host.Step(0.5f);
+        Assert.NotEqual(0, Object.FindObjectOfType<LoadingAnimation>().image.fillAmount);
+        Host.Step(1);
         Assert.True(MenuManager.instance.MainMenu.activeSelf);
         Assert.False(GameManager.instance.GameStarted);
         Assert.Equal(1, Time.timeScale);

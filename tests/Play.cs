@@ -34,11 +34,23 @@ public static class Play
     /// </summary>
     public static Room StartLevel(Func<ObjectiveSet, bool> match)
     {
-        Account.instance.CampaignLevel = LevelManager.instance.Campaign.FindIndex(l => match(l.Rooms[0].myRoom.ObjectiveSets[0]));
+        return StartLevel(LevelManager.instance.Campaign.FindIndex(l => match(l.Rooms[0].myRoom.ObjectiveSets[0])));
+    }
+
+    public static Room StartLevel(int level)
+    {
+        Account.instance.CampaignLevel = level;
         MenuManager.instance.HideMenu();
         GameManager.instance.StartGame();
         Host.Step(1.5f);
         return LevelManager.instance.currentRoom;
+    }
+
+    /// <summary>Meets the objectives of a room without KillAll: each item picked up, then the exit.</summary>
+    public static void ClearRoom()
+    {
+        foreach (ObjectiveSet.Objective objective in LevelManager.instance.currentRoom.currentObjectiveSet.Objectives)
+            Trigger(objective.Item ?? objective.Trigger);
     }
 
     /// <summary>What the stand-ins print (analytics, store pages, purchases) while the action runs.</summary>

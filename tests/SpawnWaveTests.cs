@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -5,42 +6,49 @@ using Xunit;
 public class SpawnWaveTests
 {
     [Fact]
-    public void WaveFiresAtItsRateOnceRunSpawnsAtWaypointsUpToTheCapWhichAKillFreesAndResetClears()
+    public void TheRoomsWaveSpawnsAtItsPointsAtTheLevelsRateUpToTheCapAKillFreesASlotAndQuittingStopsIt()
     {
         Play.Start();
-        Play.StartLevel(s => true);
-        GameObject wave = GameObject.Find("SpawnWave");
-        TimedActionSystem timer = wave.GetComponent<TimedActionSystem>();
-        SpawnWaveModifier modifier = wave.GetComponent<SpawnWaveModifier>();
-        Vector3[] points = wave.GetComponent<SpawnSystem>().SpawnPoints.Select(p => p.transform.position).ToArray();
+        Room room = LevelManager.instance.Rooms.Select(r => r.myRoom).Single(r => r.SpawnWave != null);
+        SpawnWaveModifier wave = room.SpawnWave;
+        int level = LevelManager.instance.Campaign.FindIndex(l => l.Rooms[0].myRoom == room);
+        Account.instance.CampaignLevel = level;
+        MenuManager.instance.HideMenu();
+        GameManager.instance.StartGame();
+        for (int i = 0; i < 100 && !GameManager.instance.GameStarted; i++) Host.Step(0.02f);
+        Play.Trigger(room.GetComponentInChildren<Cover>().gameObject);
+        int own = room.EnemySpawns.Count, burst = (int)(wave.SpawnBurst.Evaluate(level) * 10);
+        float interval = 1 / wave.Frequency.Evaluate(level);
+        List<Enemy> Spawned() { return room.currentEnemies.Skip(own).ToList(); }
 
-        modifier.Init(10);
-        Assert.Equal(2, modifier.Rate);
-        Host.Step(1);
-        Assert.Equal(0, timer.TotalCount);
-
-        timer.Run();
-        Host.Step(0.4f);
-        Assert.Equal(0, timer.TotalCount);
-        Host.Step(0.2f);
-        Assert.Equal(1, timer.TotalCount);
-        Enemy[] spawned = wave.GetComponentsInChildren<Enemy>();
-        Assert.Equal(3, spawned.Length);
-        Assert.All(spawned, e => Assert.Contains(e.transform.position, points));
-
-        Host.Step(1);
-        Assert.Equal(3, timer.TotalCount);
-        Assert.Equal(5, wave.GetComponentsInChildren<Enemy>().Length);
-
-        UIManager.instance.PressFire();
-        for (int i = 0; i < 100 && LevelManager.instance.campaignStats.Kills == 0; i++) Host.Step(0.1f);
-        UIManager.instance.ReleaseFire();
-        Host.Step(0.5f);
-        Assert.Equal(6, wave.GetComponentsInChildren<Enemy>().Length);
-
-        modifier.Reset();
+        Host.Step(interval - 0.05f);
+        Assert.Empty(Spawned());
         Host.Step(0.1f);
-        Assert.Empty(wave.GetComponentsInChildren<Enemy>());
+        Assert.Equal(burst, Spawned().Count);
+        Vector3[] points = wave.GetComponent<SpawnSystem>().SpawnPoints.Select(p => p.transform.position).ToArray();
+        Assert.All(Spawned(), e => Assert.Contains(points, p => Vector3.Distance(p, e.transform.position) < 0.5f));
+        Assert.All(Spawned(), e => Assert.Same(Database.instance.Weapons[0], e.myWeapon));
+        Assert.All(Spawned(), e => Assert.Equal(e.maxHealth, e.Health));
+
+        Host.Step(interval * (wave.MaxSpawns + 1));
+        Assert.Equal(wave.MaxSpawns, Spawned().Count);
+        int all = own + wave.MaxSpawns;
+        Assert.Equal(all + "/" + all, UIManager.instance.EnemiesLeft.text);
+
+        Enemy killed = Spawned()[0];
+        killed.GetDamage(killed.maxHealth);
+        Assert.Equal(1, LevelManager.instance.campaignStats.Kills);
+        Assert.Equal(all - 1 + "/" + all, UIManager.instance.EnemiesLeft.text);
+        Host.Step(interval);
+        Assert.Equal(wave.MaxSpawns + 1, Spawned().Count);
+        Assert.Equal(all + "/" + (all + 1), UIManager.instance.EnemiesLeft.text);
+
+        UIManager.instance.QuitToMenu();
+        Host.Step(1.5f);
+        TimedActionSystem timer = wave.GetComponent<TimedActionSystem>();
+        int fired = timer.TotalCount;
+        Host.Step(interval * 3);
+        Assert.Equal(fired, timer.TotalCount);
         Assert.Equal(0, Host.Errors);
     }
 }

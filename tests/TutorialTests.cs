@@ -45,6 +45,13 @@ public class TutorialTests
         Play.Trigger(tutorial.Exit);
         Host.Step(0.5f);
         Assert.True(UIManager.instance.EndScreen.Victory.activeSelf);
+        Assert.Equal("0", UIManager.instance.EndScreen.SoftReward.text);
+
+        GameManager.instance.QuitFromDeath();
+        Host.Step(1.5f);
+        LevelManager.instance.StartTutorial();
+        Assert.False(tutorial.Exit.activeSelf);
+        Show(1, 0);
         Assert.Equal(0, Host.Errors);
     }
 }
