@@ -103,11 +103,11 @@ public class Account : MonoBehaviour {
 		if ((FadeManager)FindObjectOfType(typeof(FadeManager)) != null){
 			((FadeManager)FindObjectOfType(typeof(FadeManager))).Init();
 		}
-		// Takes the first locked campaign entry; if all are unlocked HighestLevelUnlocked stays at
-		// zero.
+		// The entry before the first locked one; the last entry when all are unlocked.
+		HighestLevelUnlocked = LevelManager.instance.Campaign.Count - 1;
 		for (int i=0; i < LevelManager.instance.Campaign.Count; i++){
 			if (LevelManager.instance.Campaign[i].Unlocked == false){
-				HighestLevelUnlocked = i;
+				HighestLevelUnlocked = i - 1;
 				break;
 			}
 		}

@@ -30,6 +30,8 @@ public class Lightning : MonoBehaviour
     private void OnDisable()
     {
         doLightning = false;
+        // Deactivating stops the flash coroutine before EndLightning, so the next enable starts over.
+        LightningStarted = false;
     }
 
     // Update is called once per frame

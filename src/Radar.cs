@@ -44,6 +44,8 @@ public class Radar : MonoBehaviour {
 	}
 
 	void Update(){
+		// The player is taken in UpdateRadar, which waits for the game to start.
+		if (player == null){ return; }
 		// Scrolls the grid texture one full tile per 50 world units moved.
 		float x = player.position.x/50;
 		float y = player.position.z/50;

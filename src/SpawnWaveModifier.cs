@@ -37,10 +37,15 @@ using UnityEngine;
 	{
 		ss = GetComponent<SpawnSystem> ();
 		ts = GetComponent<TimedActionSystem> ();
+
+	}
+
+	// Start, after every Awake on this object: SpawnSystem's Awake adds the default handler first.
+	void Start ()
+	{
 		// Drops the default one-per-tick spawn so that ticks only go through this modifier's burst
 		// and cap logic.
 		ss.ClearTimedTrigger ();
-
 	}
 
 	//called periodically per wave to set the rate of spawning dependant on the modifier

@@ -69,7 +69,7 @@ public class TouchCameraOrbit : MonoBehaviour
 					delta.x = -MaxSMoveSpeed;
 				}
 				
-				h += newHorizontal * (Time.deltaTime * 100 * Mathf.Sign(delta.x));
+				h += newHorizontal * (Time.deltaTime * 100 * System.Math.Sign(delta.x));
 				v = verticalSpeed * delta.y;
 				transform.Rotate(-v, 0, 0, Space.Self);
 				lastHorizontal = Mathf.Sign(delta.y);

@@ -39,6 +39,11 @@ public class EffectsTests
         Assert.Equal(1, flash.intensity);
         Host.Step(1.2f);
         Assert.Equal(2.4f, flash.intensity, 1);
+        flash.gameObject.SetActive(false);
+        Host.Step(0.1f);
+        flash.gameObject.SetActive(true);
+        Host.Step(3.4f);
+        Assert.Equal(0.9f, flash.intensity, 1);
         Host.Step(0.5f);
         Assert.True(flash.intensity < 0.2f);
 
