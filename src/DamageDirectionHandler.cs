@@ -56,22 +56,22 @@ public class DamageDirectionHandler : MonoBehaviour {
 	void ShowDamageDirection(Transform player, Transform source){
 		// Offset points from the source to the player in player space, so positive z means the
 		// source is behind.
-		Vector3 RelativeWaypointPosition = player.InverseTransformDirection(player.position - source.position);
-		float GrowingBoarderLeft = Vector3.Dot(Vector3.forward, RelativeWaypointPosition);
+		Vector3 offset = player.InverseTransformDirection(player.position - source.position);
+		float forwardOffset = Vector3.Dot(Vector3.forward, offset);
 		float dist = Vector3.Distance(source.position, player.position);
 		
 		// The forward part against half the distance splits front, back and sides; a value exactly
 		// at plus or minus half, or x of zero, sets no indicator.
-		if(GrowingBoarderLeft < -dist/2){
+		if(forwardOffset < -dist/2){
 			SetDamageDirection(damageForward);
 		}
-		if (GrowingBoarderLeft > -dist/2 && GrowingBoarderLeft < dist/2 && RelativeWaypointPosition.x > 0){
+		if (forwardOffset > -dist/2 && forwardOffset < dist/2 && offset.x > 0){
 			SetDamageDirection(damageLeft);
 		}
-		if (GrowingBoarderLeft > dist/2){
+		if (forwardOffset > dist/2){
 			SetDamageDirection(damageBack);
 		}
-		if (GrowingBoarderLeft > -dist/2 && GrowingBoarderLeft < dist/2 && RelativeWaypointPosition.x < 0){
+		if (forwardOffset > -dist/2 && forwardOffset < dist/2 && offset.x < 0){
 			SetDamageDirection(damageRight);
 		}
 	}
