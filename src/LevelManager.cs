@@ -44,7 +44,7 @@ public class LevelManager : MonoBehaviour
         public int Kills;
         public int TargetKills;
         public string favoriteWeapon;
-        public Dictionary<string, int> FavoriteWeapon = new Dictionary<string, int>();
+        public Dictionary<string, int> KillsPerWeapon = new Dictionary<string, int>();
         public float CompletionTime;
         public float TargetCompletionTime;
         public int RoomsStealthed;
@@ -209,18 +209,18 @@ public class LevelManager : MonoBehaviour
         Analytics.gua.sendEventHit("Complete Campaign", "Room " + Account.instance.CampaignLevel.ToString(), null, -1);
 
         //Find the most favorite weapon
-        int h = 0;
+        int mostKills = 0;
         string weaponUsed = string.Empty;
-        foreach (var kvpair in campaignStats.FavoriteWeapon)
+        foreach (var kvpair in campaignStats.KillsPerWeapon)
         {
-            if (h == 0 || kvpair.Value > h)
+            if (mostKills == 0 || kvpair.Value > mostKills)
             {
-                h = kvpair.Value;
+                mostKills = kvpair.Value;
                 weaponUsed = kvpair.Key;
             }
         }
 
-        campaignStats.favoriteWeapon = campaignStats.FavoriteWeapon.Count > 0 ? weaponUsed : "N/A";
+        campaignStats.favoriteWeapon = campaignStats.KillsPerWeapon.Count > 0 ? weaponUsed : "N/A";
 
         Account.instance.AskForRatingCounter++;
         if (Account.instance.AskForRatingCounter >= 3)
@@ -371,15 +371,15 @@ public class LevelManager : MonoBehaviour
 
             if (index == 1)
             {
-                DataToUse = GetRandomLevel(roomList1, index1, out roomList1, out index1);
+                DataToUse = GetRandomRoom(roomList1, index1, out roomList1, out index1);
             }
             else if (index == 2)
             {
-                DataToUse = GetRandomLevel(roomList2, index2, out roomList2, out index2);
+                DataToUse = GetRandomRoom(roomList2, index2, out roomList2, out index2);
             }
             else
             {
-                DataToUse = GetRandomLevel(roomList3, index3, out roomList3, out index3);
+                DataToUse = GetRandomRoom(roomList3, index3, out roomList3, out index3);
             }
 
             //Remove so not to replicate;
@@ -412,15 +412,15 @@ public class LevelManager : MonoBehaviour
 
                 if (index == 1)
                 {
-                    DataToUse = GetRandomLevel(roomList1, index1, out roomList1, out index1);
+                    DataToUse = GetRandomRoom(roomList1, index1, out roomList1, out index1);
                 }
                 else if (index == 2)
                 {
-                    DataToUse = GetRandomLevel(roomList2, index2, out roomList2, out index2);
+                    DataToUse = GetRandomRoom(roomList2, index2, out roomList2, out index2);
                 }
                 else
                 {
-                    DataToUse = GetRandomLevel(roomList3, index3, out roomList3, out index3);
+                    DataToUse = GetRandomRoom(roomList3, index3, out roomList3, out index3);
                 }
                 //Remove so not to replicate;
                 startingIndex.Remove(index);
@@ -479,15 +479,15 @@ public class LevelManager : MonoBehaviour
 
                 if (index == 1)
                 {
-                    DataToUse = GetRandomLevel(roomList1, index1, out roomList1, out index1);
+                    DataToUse = GetRandomRoom(roomList1, index1, out roomList1, out index1);
                 }
                 else if (index == 2)
                 {
-                    DataToUse = GetRandomLevel(roomList2, index2, out roomList2, out index2);
+                    DataToUse = GetRandomRoom(roomList2, index2, out roomList2, out index2);
                 }
                 else
                 {
-                    DataToUse = GetRandomLevel(roomList3, index3, out roomList3, out index3);
+                    DataToUse = GetRandomRoom(roomList3, index3, out roomList3, out index3);
                 }
 
                 level.Rooms.Add(DataToUse); //Add room data set to level
@@ -561,15 +561,15 @@ public class LevelManager : MonoBehaviour
 
                     if (index == 1)
                     {
-                        DataToUse = GetRandomLevel(roomList1, index1, out roomList1, out index1);
+                        DataToUse = GetRandomRoom(roomList1, index1, out roomList1, out index1);
                     }
                     else if (index == 2)
                     {
-                        DataToUse = GetRandomLevel(roomList2, index2, out roomList2, out index2);
+                        DataToUse = GetRandomRoom(roomList2, index2, out roomList2, out index2);
                     }
                     else
                     {
-                        DataToUse = GetRandomLevel(roomList3, index3, out roomList3, out index3);
+                        DataToUse = GetRandomRoom(roomList3, index3, out roomList3, out index3);
                     }
 
                     level.Rooms.Add(DataToUse);
@@ -583,7 +583,7 @@ public class LevelManager : MonoBehaviour
         SetEarnings();
     }
 
-    RoomData GetRandomLevel(List<CampaignLevel> roomList, int index, out List<CampaignLevel> returnList, out int returnIndex)
+    RoomData GetRandomRoom(List<CampaignLevel> roomList, int index, out List<CampaignLevel> returnList, out int returnIndex)
     {
         int RandomIndex = UnityEngine.Random.Range(0, roomList[index].Rooms.Count);
         RoomData DataToUse = roomList[index].Rooms[RandomIndex];

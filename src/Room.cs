@@ -105,13 +105,13 @@ public class Room : MonoBehaviour
         //Set data for end screen
         string wepUsed = GameManager.instance.player.myWeapon.Name;
         // Kills are credited to the weapon the player holds now, not to what caused the death.
-        if (LevelManager.instance.campaignStats.FavoriteWeapon.ContainsKey(wepUsed))
+        if (LevelManager.instance.campaignStats.KillsPerWeapon.ContainsKey(wepUsed))
         {
-            LevelManager.instance.campaignStats.FavoriteWeapon[wepUsed] = LevelManager.instance.campaignStats.FavoriteWeapon[wepUsed] + 1;
+            LevelManager.instance.campaignStats.KillsPerWeapon[wepUsed] = LevelManager.instance.campaignStats.KillsPerWeapon[wepUsed] + 1;
         }
         else
         {
-            LevelManager.instance.campaignStats.FavoriteWeapon.Add(wepUsed, 1);
+            LevelManager.instance.campaignStats.KillsPerWeapon.Add(wepUsed, 1);
         }
 
         LevelManager.instance.campaignStats.Kills++;

@@ -43,7 +43,7 @@ public class CombatTests
         Enemy dead = room.currentEnemies.Single(e => e.Dead);
         Assert.Equal("2/3", ui.EnemiesLeft.text);
         Assert.Equal(Color.black, ui.firstRadar.Blips[dead.radarIndex].image.color);
-        Assert.Equal(1, LevelManager.instance.campaignStats.FavoriteWeapon["Revolver"]);
+        Assert.Equal(1, LevelManager.instance.campaignStats.KillsPerWeapon["Revolver"]);
         Loot loot = Object.FindObjectOfType<Loot>();
         int reserve = Database.instance.Ammo[0];
         Play.Trigger(loot.gameObject);
