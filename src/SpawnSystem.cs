@@ -74,7 +74,6 @@ public class SpawnSystem : MonoBehaviour
             // still alive are destroyed here.
             foreach (GameObject g in spawned)
             {
-                Enemy e = g.GetComponent<Enemy>();
                 Destroy(g);
             }
         }

@@ -77,12 +77,12 @@ using UnityEngine;
 	private void OnSpawn()
 	{
 		//calculate if we are allowed to spawn anymore
-		int checkSpawnAfterMaxAmountQ = MaxSpawns<=0?spawnBurstAmount:Mathf.Min (spawnBurstAmount, MaxSpawns - currentSpawn);
+		int spawnAmount = MaxSpawns<=0?spawnBurstAmount:Mathf.Min (spawnBurstAmount, MaxSpawns - currentSpawn);
 		// With MaxSpawns 10, currentSpawn 8 and a burst of 3, only 2 are spawned and the count
 		// reaches 10.
-		currentSpawn+=checkSpawnAfterMaxAmountQ;
+		currentSpawn+=spawnAmount;
 		//spawn the amount determinted
-		ss.Spawn(checkSpawnAfterMaxAmountQ);//this will cause creation of objects at appropriate positions
+		ss.Spawn(spawnAmount);//this will cause creation of objects at appropriate positions
 	}
 
 	public void Reset()
