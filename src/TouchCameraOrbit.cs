@@ -15,18 +15,18 @@ public class TouchCameraOrbit : MonoBehaviour
 	private Vector3 delta = Vector3.zero;
 	private Vector3 lastPos = Vector3.zero;
 
-	private float lastHorizontal = -1;
+	private float lastVertical = -1;
 
 	void OnEnable()
 	{
-		int standardScreenWitdh = 1200;
-		float screenWitdhMultiplyer = (float)standardScreenWitdh / Screen.width;
-		newHorizontal = Mathf.Clamp((horizontalSpeed / screenWitdhMultiplyer), 0.25f, 1);
+		int standardScreenWidth = 1200;
+		float screenWidthMultiplier = (float)standardScreenWidth / Screen.width;
+		newHorizontal = Mathf.Clamp((horizontalSpeed / screenWidthMultiplier), 0.25f, 1);
 	}
 	
 	void Update ()
 	{
-		float ignoreHeigh = Screen.height / 5f;
+		float ignoreHeight = Screen.height / 5f;
 
         //Works as fading a smaller speed
         h = h * 0.9f;
@@ -38,7 +38,7 @@ public class TouchCameraOrbit : MonoBehaviour
 		{
 			Touch touch = Input.GetTouch(0);
 			//if the touch began in the lowest 1/5 of the screen, the player is looking at his bag of buttons, ignore.
-			if(touch.position.y < ignoreHeigh)
+			if(touch.position.y < ignoreHeight)
 			{
 				return;
 			}
@@ -72,7 +72,7 @@ public class TouchCameraOrbit : MonoBehaviour
 				h += newHorizontal * (Time.deltaTime * 100 * System.Math.Sign(delta.x));
 				v = verticalSpeed * delta.y;
 				transform.Rotate(-v, 0, 0, Space.Self);
-				lastHorizontal = Mathf.Sign(delta.y);
+				lastVertical = Mathf.Sign(delta.y);
 			}
 		}
 		
