@@ -35,11 +35,8 @@ public class EndScreen : MonoBehaviour{
 		Defeat.SetActive(!completed);
 
 		if(completed){
-			int reward = stats.Reward;
-			int xpReward = stats.XP;
-
-			SoftReward.text = MenuManager.instance.ConvertToSortedString(reward);
-			XPReward.text = MenuManager.instance.ConvertToSortedString(xpReward);
+			SoftReward.text = MenuManager.instance.ConvertToSortedString(stats.Reward);
+			XPReward.text = MenuManager.instance.ConvertToSortedString(stats.XP);
 		}else{
 			SoftReward.text = "0";
 			XPReward.text = "0";
@@ -93,9 +90,7 @@ public class EndScreen : MonoBehaviour{
 		StringBuilder sb = new StringBuilder();
 		sb.AppendFormat("{0:00}:{1:00}", minutes, seconds);
 
-		string niceTime = sb.ToString();
-
-		return niceTime;
+		return sb.ToString();
 	}
 
 	public void CloseEndScreen(){

@@ -46,7 +46,7 @@ public class GameManager : MonoBehaviour
         AdmobAd.Instance().LoadBannerAd(AdmobAd.BannerAdType.SmartBanner_Portrait, AdmobAd.AdLayout.AD_LAYOUT_TOP);
         // The banner is requested before the fake loading screen, and the campaign starts only
         // from its callback.
-        LoadingScreen.Instance.LoadFake(new Action(this.StartGameAfterLoadingScreen));
+        LoadingScreen.Instance.LoadFake(this.StartGameAfterLoadingScreen);
     }
 
     public void StartGameAfterLoadingScreen()
@@ -129,7 +129,7 @@ public class GameManager : MonoBehaviour
 
     public void ResetGame(bool fromMenu)
     {
-        LoadingScreen.Instance.LoadFake(new Action(this.ResetGameAfterLoadingScreen));
+        LoadingScreen.Instance.LoadFake(this.ResetGameAfterLoadingScreen);
     }
 
     public void ResetGameAfterLoadingScreen()

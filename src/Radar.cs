@@ -61,7 +61,7 @@ public class Radar : MonoBehaviour {
 		blip.target = enemy;
 		blip.image = blipPool[index];
 		blip.image.gameObject.SetActive(true);
-		blip.cone = blip.image.transform.GetChild(0).GetComponent<RectTransform>();;
+		blip.cone = blip.image.transform.GetChild(0).GetComponent<RectTransform>();
 		ResetBlip(blip);
 		_index = index;
 		index++;

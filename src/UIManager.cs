@@ -197,11 +197,8 @@ public class UIManager : MonoBehaviour{
 	}
 
 	public void PlayerHealthBar(Database.CharacterStats player){
-		float maxHealth = player.MaxHealth;
-		float health = player.Health;
-
-		PlayerHealth.maxValue = maxHealth;
-		PlayerHealth.value = health;
+		PlayerHealth.maxValue = player.MaxHealth;
+		PlayerHealth.value = player.Health;
 
 	}
 
@@ -273,16 +270,15 @@ public class UIManager : MonoBehaviour{
 
 	public void SetAmmo(int _ammo, int _maxAmmo){
 		// With unlimited ammo, the max label shows 999 instead of the weapon's maximum.
-		int t_ammo = Account.instance.UnlimitedAmmo ? 999 : _maxAmmo;
 		fireAmmo.text = ""+_ammo;
-		maxAmmo.text = ""+t_ammo;
+		maxAmmo.text = ""+(Account.instance.UnlimitedAmmo ? 999 : _maxAmmo);
 	}
 
 	public void Reload(float reloadSpeed){
 		fireReload.fillAmount = 1;
 		// The fill drains from 1 to 0 over reloadSpeed seconds, and the player's ReloadComplete
 		// runs when it finishes. The tween runs on scaled time, so pausing also holds the reload.
-		fireReload.DOFillAmount(0,reloadSpeed).OnComplete(GameManager.instance.player.ReloadComplete); ;
+		fireReload.DOFillAmount(0,reloadSpeed).OnComplete(GameManager.instance.player.ReloadComplete);
 	}
 
 	public void AlertDanger(){

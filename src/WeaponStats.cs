@@ -71,8 +71,6 @@ public class WeaponStats : MonoBehaviour {
 
 		if(weapon.Unlocked)
 		{
-			Weapon lastWeapon = Database.instance.Weapons[Database.instance.Weapons.Count -1] ;
-
 			// The slider range matches the upgrade cap of 4 used in the checks below.
 			DamageFill.maxValue = 4;
 			ClipSizeFill.maxValue = 4;
