@@ -94,17 +94,17 @@ public class CustomizeMenu : MonoBehaviour{
 		// along with their cameras.
 		for(int i = 0; i < ItemSlots.Count; i ++){
 			if(i < curCategory.CustomizablesInCategory.Count){
-				CustomizeItem curItem = curCategory.CustomizablesInCategory[i];
+				CustomizeItem item = curCategory.CustomizablesInCategory[i];
 
 				ItemSlots[i].gameObject.SetActive(true);
 				ItemSlots[i].camera.gameObject.SetActive(true);
 
-				ItemSlots[i].SetSlot(curItem);
+				ItemSlots[i].SetSlot(item);
 
 				// The starting selection is the last unlocked item that is directly followed by a
 				// locked one. For example, unlocked, unlocked, locked gives 1. If all items are
 				// unlocked or all are locked, it stays at 0.
-				if(curItem.Unlocked == true && i + 1 < curCategory.CustomizablesInCategory.Count && curCategory.CustomizablesInCategory[i + 1].Unlocked == false){
+				if(item.Unlocked == true && i + 1 < curCategory.CustomizablesInCategory.Count && curCategory.CustomizablesInCategory[i + 1].Unlocked == false){
 					unlockedIndex = i;
 				}
 			}else{

@@ -25,10 +25,8 @@ public class Room : MonoBehaviour
 
     int MaxEnemies;
 
-    public delegate void EnemyKilledCalledBack(GameObject g = null);
-    public event EnemyKilledCalledBack OnEnemyKill;
-
-    #region Debug
+    public delegate void EnemyKilledCallback(GameObject g = null);
+    public event EnemyKilledCallback OnEnemyKill;
 
     /// <summary>
     /// Only the set whose index matches data.ObjectiveSet is made current and gets its player spawn
@@ -282,5 +280,4 @@ public class Room : MonoBehaviour
         if (SpawnWave != null)
             SpawnWave.GetComponent<TimedActionSystem>().Stop();
     }
-    #endregion
 }

@@ -118,7 +118,7 @@ public class WeaponDealer : MonoBehaviour
 	{
 		curCategory = weaponCategories[index];
 
-		int indexto = 0;
+		int unlockedIndex = 0;
 
 		for(int i = 0; i < WeaponSlots.Count; i++)
 		{
@@ -131,7 +131,7 @@ public class WeaponDealer : MonoBehaviour
 
 				if(myWeapon.Unlocked && i+1 < curCategory.WeaponsInCategory.Count && !curCategory.WeaponsInCategory[i+1].Unlocked)
 				{
-					indexto = i;
+					unlockedIndex = i;
 				}
 			}
 			else
@@ -143,7 +143,7 @@ public class WeaponDealer : MonoBehaviour
 
 		ScrollBar.sizeDelta = new Vector2(Slot.sizeDelta.x * curCategory.WeaponsInCategory.Count, ScrollBar.sizeDelta.y);
 
-		SelectWeapon(indexto);
+		SelectWeapon(unlockedIndex);
 
         FadeManager.instance.DoFade(IntroScreen.GetComponent<CanvasGroup>(),UpgradeScreen.GetComponent<CanvasGroup>());
 	}

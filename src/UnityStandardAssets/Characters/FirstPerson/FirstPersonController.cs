@@ -161,15 +161,15 @@ namespace UnityStandardAssets.Characters.FirstPerson
             {
                 if (curCover.Jumpable)
                 {
-                    float jumpDot = Vector3.Angle(curCover.myDir, transform.TransformDirection(curCover.myDir)); 
+                    float jumpAngle = Vector3.Angle(curCover.myDir, transform.TransformDirection(curCover.myDir)); 
 
                     if (goingToJump)
                     {
                         if (curCover.myAxis == Cover.Axis.Y &&
-                            (curCover.positiveAxis && jumpDot > 15 ||                //z Positive and dot positive
-                             !curCover.positiveAxis && jumpDot < 165) ||            //z Negative and dot negative
+                            (curCover.positiveAxis && jumpAngle > 15 ||                //z Positive and dot positive
+                             !curCover.positiveAxis && jumpAngle < 165) ||            //z Negative and dot negative
                             curCover.myAxis == Cover.Axis.X &&
-                            (jumpDot > 105 || jumpDot < 75) &&
+                            (jumpAngle > 105 || jumpAngle < 75) &&
                             Mathf.Sign((curCover.myDir - transform.TransformDirection(curCover.myDir)).z) < 0)                //x axis and dot positive or negative
                         {
                             UIManager.instance.CoverJumpButton.SetActive(false);
@@ -179,10 +179,10 @@ namespace UnityStandardAssets.Characters.FirstPerson
                     else if (!goingToJump)
                     {
                         if (curCover.myAxis == Cover.Axis.Y &&
-                            (curCover.positiveAxis && jumpDot < 15 ||                //z Positive and dot positive
-                             !curCover.positiveAxis && jumpDot > 165) ||                //z Negative and dot negative
+                            (curCover.positiveAxis && jumpAngle < 15 ||                //z Positive and dot positive
+                             !curCover.positiveAxis && jumpAngle > 165) ||                //z Negative and dot negative
                             curCover.myAxis == Cover.Axis.X &&
-                            jumpDot < 105 && jumpDot > 75 &&
+                            jumpAngle < 105 && jumpAngle > 75 &&
                             Mathf.Sign((curCover.myDir - transform.TransformDirection(curCover.myDir)).z) > 0)                //x axis and dot positive or negative
                         {
                             UIManager.instance.CoverJumpButton.SetActive(true);
